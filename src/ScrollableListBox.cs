@@ -237,7 +237,7 @@ namespace Welvivo.Web.Controls
         private String AddStyleAttributesToRender()
         {
 
-            StringBuilder propertyBuilder = new StringBuilder("", 16);
+            StringBuilder propertyBuilder = new StringBuilder();
 
 
             if (!Width.IsEmpty)
