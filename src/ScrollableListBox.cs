@@ -81,7 +81,7 @@ namespace Welvivo.Web.Controls
 			writer.Write(
 				string.Format(
 				"<div style='OVERFLOW-X: {2};OVERFLOW-Y: {3}; {0}' id='{1}'>"
-				, AddStyleAttributesToRender()
+				, BuildDivStyle()
 				, ClientID + "_div"
 				, xOverFlow
 				, yOverFlow
@@ -234,7 +234,7 @@ namespace Welvivo.Web.Controls
         /// reneder inside
         /// </summary>
         /// <returns></returns>
-        private String AddStyleAttributesToRender()
+        private String BuildDivStyle()
         {
 
             StringBuilder propertyBuilder = new StringBuilder();
