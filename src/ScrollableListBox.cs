@@ -1,5 +1,4 @@
 using System;
-using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Text;
@@ -14,7 +13,7 @@ namespace Welvivo.Web.Controls
 	/// <summary>
 	/// Summary description for ScrollableListBox.
 	/// </summary>
-	[System.Drawing.ToolboxBitmap(typeof(ScrollableListBox),"Welvivo.Web.Controls.ScrollableListBox.bmp")]
+	[ToolboxBitmap(typeof(ScrollableListBox),"Welvivo.Web.Controls.ScrollableListBox.bmp")]
 	public class ScrollableListBox : ListBox
 	{
 		/// <summary>
@@ -253,7 +252,7 @@ namespace Welvivo.Web.Controls
             }
 
             if (!BorderColor.IsEmpty)
-                propertyBuilder.Append(string.Format("BORDER-COLOR: {0};", System.Drawing.ColorTranslator.ToHtml(BorderColor)));
+                propertyBuilder.Append(string.Format("BORDER-COLOR: {0};", ColorTranslator.ToHtml(BorderColor)));
 
             if (!BorderWidth.IsEmpty)
             {
