@@ -101,7 +101,7 @@ namespace Welvivo.Web.Controls
                 if (null == o)
                     return Unit.Empty;
 
-                return ((Unit)o);
+                return (Unit)o;
             }
             set
             {
@@ -129,7 +129,7 @@ namespace Welvivo.Web.Controls
                 if (null == o)
                     return Unit.Empty;
 
-                return ((Unit)o);
+                return (Unit)o;
             }
             set
             {
@@ -211,7 +211,7 @@ namespace Welvivo.Web.Controls
                 if (null == o)
                     return Unit.Empty;
 
-                return ((Unit)o);
+                return (Unit)o;
             }
             set
             {
@@ -262,7 +262,7 @@ namespace Welvivo.Web.Controls
             // NotSet writes nothing, so the browser default border applies. Other values write the
             // enum name, for example "Solid".
             if (BorderStyle != BorderStyle.NotSet)
-                propertyBuilder.Append(string.Format("BORDER-STYLE: {0};", BorderStyle.ToString()));
+                propertyBuilder.Append(string.Format("BORDER-STYLE: {0};", BorderStyle));
 
             // Empty when nothing is set. The div then carries only the overflow rules.
             return propertyBuilder.ToString();
