@@ -56,7 +56,7 @@ namespace Welvivo.Web.Controls
 		{
 			// Overflow is "auto" at run time: scroll bars show only when the list outgrows the
 			// box.
-			string yOverFlow = "auto", xOverFlow = "auto";
+			string yOverflow = "auto", xOverflow = "auto";
 			
 			// In the designer, scroll bars are forced so the box reads as scrollable. Vertical
 			// scrolling is forced only when a height is set; without one the box would have no
@@ -67,10 +67,10 @@ namespace Welvivo.Web.Controls
 				// implementation, so the list itself takes the size on the design surface.
 				base.Width = Width;
 				base.Height = Height;
-				xOverFlow = "scroll";
+				xOverflow = "scroll";
 				if(!Height.IsEmpty)
 				{
-					yOverFlow = "scroll";
+					yOverflow = "scroll";
 				}
 			}
 			
@@ -82,8 +82,8 @@ namespace Welvivo.Web.Controls
 				"<div style='OVERFLOW-X: {2};OVERFLOW-Y: {3}; {0}' id='{1}'>"
 				, BuildDivStyle()
 				, ClientID + "_div"
-				, xOverFlow
-				, yOverFlow
+				, xOverflow
+				, yOverflow
 			 ));
 			base.Render(writer);
 			writer.Write("</div>");
